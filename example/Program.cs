@@ -11,7 +11,7 @@ namespace Example
     {
         public static async Task Main(string[] args)
         {
-            var client = new BankCardClient();
+            var client = new BankCardClient(ex => Console.Error.WriteLine(ex.Message));
             foreach (var cardNo in args)
             {
                 var info = await client.ValidateAsync(cardNo);

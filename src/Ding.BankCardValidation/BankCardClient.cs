@@ -28,17 +28,24 @@ namespace Ding.BankCardValidation
             {
                 throw new ArgumentNullException(nameof(cardNum));
             }
-            var result = await _proxy.ValidateAsync(cardNum);
             var info = new BankCardInfo();
-            info.CardNo = result.Key;
-            info.Validated = result.Validated;
-            if (result.Validated)
+            try
             {
-                info.Code = result.Bank;
-                info.CardType = result.CardType;
-                //获取Logo图
-                var img = await _proxy.BankImg(info.Code);
-                info.Logo = img;
+                var result = await _proxy.ValidateAsync(cardNum);
+                info.CardNo = result.Key;
+                info.Validated = result.Validated;
+                if (result.Validated)
+                {
+                    info.Code = result.Bank;
+                    info.CardType = result.CardType;
+                    //获取Logo图
+                    var img = await _proxy.BankImg(info.Code);
+                    info.Logo = img;
+                }
+            }
+            catch (Exception ex) when (_exceptionHandler != null)
+            {
+                _exceptionHandler(ex);
             }
             return info;
         }

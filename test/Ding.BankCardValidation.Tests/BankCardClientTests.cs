@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Http;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -40,6 +42,26 @@ namespace Ding.BankCardValidation.Tests
             Assert.False(info.Validated);
             Assert.Null(info.Code);
             Assert.Null(info.Logo);
+        }
+
+        [Fact]
+        public async Task FailedRequestGoesToTheHandlerOrElseToTheCaller()
+        {
+            var defaultProxy = HttpClient.DefaultProxy;
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:1");
+            try
+            {
+                Exception handled = null;
+                var info = await new BankCardClient(ex => handled = ex).ValidateAsync("6227000000000000003");
+
+                Assert.IsType<HttpRequestException>(handled);
+                Assert.False(info.Validated);
+                await Assert.ThrowsAsync<HttpRequestException>(() => new BankCardClient().ValidateAsync("6227000000000000003"));
+            }
+            finally
+            {
+                HttpClient.DefaultProxy = defaultProxy;
+            }
         }
     }
 }
