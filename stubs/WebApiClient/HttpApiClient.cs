@@ -44,7 +44,7 @@ namespace WebApiClient
     /// <summary>
     /// 把接口方法的调用发成GET请求，结果交给方法的返回特性
     /// </summary>
-    public class ApiProxy : DispatchProxy
+    internal class ApiProxy : DispatchProxy
     {
         internal HttpClient Client;
 
