@@ -101,7 +101,8 @@ namespace Alipay
                     : new { validated = false, key = cardNo, messages = new[] { new { errorCodes = "CARD_BIN_NOT_MATCH", name = "cardNo" } }, stat = "ok" };
                 return ("200 OK", JsonSerializer.SerializeToUtf8Bytes(data));
             }
-            if (path.StartsWith("/combo.png?") && Bins.Any(b => b.Bank == Query(path, "t")))
+            var bankCode = Query(path, "t");
+            if (path.StartsWith("/combo.png?") && Bins.Any(b => b.Bank == bankCode))
             {
                 return ("200 OK", File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "blank.png")));
             }
