@@ -39,8 +39,7 @@ namespace Ding.BankCardValidation
                     info.Code = result.Bank;
                     info.CardType = result.CardType;
                     //获取Logo图
-                    var img = await _proxy.BankImg(info.Code);
-                    info.Logo = img;
+                    info.Logo = await _proxy.BankImg(info.Code);
                 }
             }
             catch (Exception ex) when (_exceptionHandler != null)

@@ -14,8 +14,7 @@ namespace Ding.BankCardValidation.Core
         {
             var response = context.ResponseMessage;
             var bytes = await response.Content.ReadAsByteArrayAsync();
-            string s = Encoding.UTF8.GetString(bytes);
-            var json = JObject.Parse(s);
+            var json = JObject.Parse(Encoding.UTF8.GetString(bytes));
             return json.ToObject<ResponseData>();
         }
     }
